@@ -1,0 +1,35 @@
+using UnityEngine;
+
+// Cinematic sequence component.
+public class ui_Cinematic : MonoBehaviour {
+    private GUITexture uiTex;
+	public bool touchToSkip =  true;
+
+    void Start() 
+    {
+    }
+
+	/// <summary>
+	/// Assumes the next scene exists in the build order right after this one.
+	/// </summary>
+	void LoadNextLevel()
+	{
+		// Get the index of the next level.
+        int nextLevel = Application.loadedLevel;
+        // Increment the level index.
+        nextLevel++;
+        // Load next level.
+        Application.LoadLevel(nextLevel);
+		
+        // Kill game object to not show default text.
+        GameObject.Destroy(gameObject);
+	}
+	
+    /// <summary>
+    /// Runs on the first frame, so the cinematic is skipped straight away.
+    /// </summary>
+    void Update() 
+    {
+		LoadNextLevel();
+    }
+}
