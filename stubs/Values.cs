@@ -14,10 +14,11 @@ namespace UnityEngine
 		// Unsigned, in degrees.
 		public static float Angle(Vector2 from, Vector2 to)
 		{
-			double lengths = Math.Sqrt((from.x * from.x + from.y * from.y) * (to.x * to.x + to.y * to.y));
+			double ax = from.x, ay = from.y, bx = to.x, by = to.y;
+			double lengths = Math.Sqrt((ax * ax + ay * ay) * (bx * bx + by * by));
 			if (lengths < 1e-15)
 				return 0;
-			return (float)(Math.Acos(Math.Clamp((from.x * to.x + from.y * to.y) / lengths, -1, 1)) * 180 / Math.PI);
+			return (float)(Math.Acos(Math.Clamp((ax * bx + ay * by) / lengths, -1, 1)) * 180 / Math.PI);
 		}
 
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
