@@ -16,6 +16,9 @@ public class CameraFollowBall : MonoBehaviour
 	
 	void Update()
 	{
-		
+		if (bEnableFollow)
+		{
+			transform.position = ballTarget.transform.position - vInitialDistance;
+		}
 	}
 }

@@ -264,6 +264,7 @@ public class LevelManager : MonoBehaviour
 		
 		ball_1  = (GameObject)Instantiate(ball_2);
 		stumps_1  = (GameObject)Instantiate(stumps2);
+		((CameraFollowBall)Camera.main.gameObject.GetComponent("CameraFollowBall")).ballTarget = ball_1;
 		
 		ball_2.active = false;
         stumps2.active = false;

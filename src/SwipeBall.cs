@@ -43,12 +43,10 @@ public class SwipeBall : MonoBehaviour {
 		float	AngleRaw	= Vector2.Angle(A,B); 
 		Theta	= AngleRaw - lp.swipe_angle_subtraction_offset;
 		if(B.x < 0)
-			Theta	= 0.0f - AngleRaw;
-		else
-			Theta	= AngleRaw;	
+			Theta	= 0.0f - Theta;
 
-		// Example: a raw angle of 30 with the end on the left and a compressor of 0.5 gives -15
-		// degrees of yaw.
+		// Example: a raw angle of 30, an offset of 10, the end on the left and a compressor of 0.5
+		// give -10 degrees of yaw.
 		Theta *= lp.swipe_angle_compressor;
 		return Theta;
 	}

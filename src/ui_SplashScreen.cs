@@ -48,7 +48,7 @@ public class ui_SplashScreen : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Loads the scene after this one in build order, ignoring overrideNextLevel and nextLevelName.
+	/// Loads nextLevelName when overrideNextLevel is set, else the scene after this one in build order.
 	/// </summary>
 	void OnSplashEnd() 
 	{
@@ -57,7 +57,10 @@ public class ui_SplashScreen : MonoBehaviour
         // Increment the level index.
         nextLevel++;
         // Load next level.
-        Application.LoadLevel(nextLevel);
+        if (overrideNextLevel)
+            Application.LoadLevel(nextLevelName);
+        else
+            Application.LoadLevel(nextLevel);
 		
         // Kill game object to not show default text.
         GameObject.Destroy(gameObject);
@@ -79,8 +82,8 @@ public class ui_SplashScreen : MonoBehaviour
 		{
 			if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 			{						
-			    // Needs two or more fingers at once; a single tap does not skip.
-			    if (Input.touchCount > 1)
+			    // One finger or more skips.
+			    if (Input.touchCount > 0)
 			    {
 					OnSplashEnd();
 			    }

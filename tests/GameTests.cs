@@ -60,7 +60,24 @@ public class GameTests : IDisposable
 
 		Application.platform = RuntimePlatform.Android;
 		Scenes.Start(0);
-		Run("hold 10 10 2");
+		Run("hold 10 10");
+		Assert.Equal(1, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void Splash_LoadsNextLevelNameOnlyWhenOverridden()
+	{
+		Scenes.Start(0);
+		ui_SplashScreen splash = (ui_SplashScreen)Camera.main.gameObject.GetComponent("ui_SplashScreen");
+		splash.nextLevelName = "level_Ranji";
+		Run("hold 10 10");
+		Assert.Equal(4, Application.loadedLevel);
+
+		Scenes.Start(0);
+		splash = (ui_SplashScreen)Camera.main.gameObject.GetComponent("ui_SplashScreen");
+		splash.nextLevelName = "level_Ranji";
+		splash.overrideNextLevel = false;
+		Run("hold 10 10");
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
@@ -119,6 +136,34 @@ public class GameTests : IDisposable
 		Run("down 160 101", "hold 200 200", "up 260 300");
 		Assert.Equal(13.28f, ball.transform.eulerAngles.y, 2);
 		Assert.True(ball.rigidbody.velocity.x > 4);
+	}
+
+	[Fact]
+	public void LaunchAngle_LessTheOffset_SignedBySide_AsTheOverlayShowsIt()
+	{
+		Scenes.debug = true;
+		foreach (string side in new[] { "260 300", "60 300" })
+		{
+			StartLevel(2, 1, 2);
+			level.lp.swipe_angle_subtraction_offset = 10;
+			Run("down 160 101", "hold " + side);
+			string overlay = drawn.Substring(drawn.IndexOf("Angle Compressed = ") + 19).Split('\n')[0];
+			Run("up " + side);
+			Assert.Equal(float.Parse(overlay), ball.transform.eulerAngles.y, 4);
+			Assert.Equal(side == "60 300" ? -8.28f : 8.28f, ball.transform.eulerAngles.y, 2);
+		}
+	}
+
+	[Fact]
+	public void Camera_FollowsTheBall_AndIsHandedEachFreshBall()
+	{
+		StartLevel(2, 1, 2);
+		Transform cameraAt = Camera.main.transform;
+		Run("down 160 101", "up 160 300", "wait 1");
+		Assert.InRange(ball.transform.position.z - cameraAt.position.z, 6, 6.5f);
+		Run("enter stumps", "wait 2", "wait 0.02");
+		Assert.Equal(ball, ((CameraFollowBall)cameraAt.gameObject.GetComponent("CameraFollowBall")).ballTarget);
+		Assert.Equal("(0.00, 3.00, -10.00)", cameraAt.position.ToString());
 	}
 
 	[Fact]
