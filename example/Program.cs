@@ -6,12 +6,14 @@ static class Program
 {
 	static void Main(string[] args)
 	{
-		int first = 0;
+		int first = 0, index;
 		foreach (string arg in args)
 		{
 			if (arg == "debug")
 				Scenes.debug = true;
-			else if (!int.TryParse(arg, out first))
+			else if (int.TryParse(arg, out index))
+				first = index;
+			else
 				Application.platform = Enum.Parse<RuntimePlatform>(arg);
 		}
 		Scenes.Start(first);
