@@ -37,11 +37,10 @@ public class SwipeBall : MonoBehaviour {
 		// offset point rather than the viewport origin.
 		Vector2	A	= new Vector2(v1.x - vBallOffsetVP.x,v1.y - vBallOffsetVP.y);
 		Vector2	B	= new Vector2(v2.x - vBallOffsetVP.x,v2.y - vBallOffsetVP.y);
-		float	Theta	= 0.0f;
 		// Vector2.Angle is unsigned, from 0 to 180 degrees; the sign is taken from which side of
 		// the offset point the swipe end lies.
 		float	AngleRaw	= Vector2.Angle(A,B); 
-		Theta	= AngleRaw - lp.swipe_angle_subtraction_offset;
+		float	Theta	= AngleRaw - lp.swipe_angle_subtraction_offset;
 		if(B.x < 0)
 			Theta	= 0.0f - Theta;
 
@@ -156,12 +155,9 @@ public class SwipeBall : MonoBehaviour {
 				Vector2	B	= new Vector2(v3.x,v3.y);
 				
 				float	AngleRaw	= Vector2.Angle(A,B); 
-				float	temp		= AngleRaw - lp.swipe_angle_subtraction_offset;
-				float	Theta	= temp;
+				float	Theta	= AngleRaw - lp.swipe_angle_subtraction_offset;
 				if(v3.x < 0)
-					Theta	= 0.0f - temp;
-				else
-					Theta	= temp;	
+					Theta	= 0.0f - Theta;
 				
 				GUI.Label( new Rect(10,420,200,40), "After offset");
 				GUI.Label( new Rect(10,440,200,40), "ball Center VP =" + v2.ToString());
@@ -180,10 +176,9 @@ public class SwipeBall : MonoBehaviour {
 			if( isSwiping == false) {
 				Camera	cam		= Camera.main;
 				RaycastHit	 hit;
-				hit	= new RaycastHit();
 				// A swipe starts only if the ray hits a rigidbody within 300 units.
 				if(Physics.Raycast( cam.ScreenPointToRay( GetTapPos())  , out hit, 300)) {		 	//physx rayhit
-			  		if(!(hit.rigidbody != null)) {
+			  		if(hit.rigidbody == null) {
 						return;
 					}
 			  	}else {
