@@ -222,14 +222,10 @@ public class LevelManager : MonoBehaviour
 			return null;
 		}
 		
-    	int high = size -1;
-    	// Random.Range with ints excludes the upper bound; adding 1 makes the last clip reachable.
-    	// With 3 clips, index is 0 to 2.
-    	int index = Random.Range(0,high + 1);
+    	// Random.Range with ints excludes the upper bound, so with 3 clips index is 0 to 2.
+    	int index = Random.Range(0,size);
 		
-		AudioClip resClip = missSoundsList[index];
-		
-    	return resClip;
+    	return missSoundsList[index];
 	}
 	
 	public void OnMiss()
@@ -362,7 +358,7 @@ public class LevelManager : MonoBehaviour
 		
 		if(GUI.Button(AutoRect(20,45,60,12),string.Empty,button_SubmitScore))
 		{
-	    	int finalScore =  currentScore;
+	    	int finalScore;
 			
 			// Shares the best score if it was set this session, otherwise the current run.
 			if(bestScoreIsThisSesson)
@@ -374,11 +370,7 @@ public class LevelManager : MonoBehaviour
 				finalScore = currentScore;
 			}
 			
-			string strLevelName;
-			
-			strLevelName = realLevelName;
-			
-			string description = "Yaaayy.. I just scored " + finalScore + " in " + strLevelName + " level of Stumpd game on my Android";
+			string description = "Yaaayy.. I just scored " + finalScore + " in " + realLevelName + " level of Stumpd game on my Android";
 			string link = "http://www.downloads.example/stumpd/android/download.php";
 			string photoUrl;
 			
