@@ -12,7 +12,7 @@ public class trigger_StumpsMiss : MonoBehaviour {
 		if(drawBounds == true) {
 			Gizmos.color	= boundsColor;
 			Bounds cBounds	= collider.bounds;
-			Gizmos.DrawCube( cBounds.center, collider.bounds.size);		
+			Gizmos.DrawCube( cBounds.center, cBounds.size);		
 		}
 	}	
 	

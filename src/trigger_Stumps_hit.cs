@@ -12,7 +12,7 @@ public class trigger_Stumps_hit : MonoBehaviour {
 		if(drawBounds == true) {
 			Gizmos.color	= boundsColor;
 			Bounds cBounds	= collider.bounds;
-			Gizmos.DrawWireCube( cBounds.center, collider.bounds.size);		
+			Gizmos.DrawWireCube( cBounds.center, cBounds.size);		
 		}
 	}	
 	
