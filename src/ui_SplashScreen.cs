@@ -18,9 +18,6 @@ public class ui_SplashScreen : MonoBehaviour
 	
 	// Screen size defaults; replaced by the actual screen size on start.
 	float screenWidth = 320;
-	/// <summary>
-	/// Used only until Start replaces them with the real screen size.
-	/// </summary>
 	float screenHeight = 480;
 	
 	public bool exitWhenDone;
