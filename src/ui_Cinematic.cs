@@ -14,12 +14,8 @@ public class ui_Cinematic : MonoBehaviour {
 	/// </summary>
 	void LoadNextLevel()
 	{
-		// Get the index of the next level.
-        int nextLevel = Application.loadedLevel;
-        // Increment the level index.
-        nextLevel++;
-        // Load next level.
-        Application.LoadLevel(nextLevel);
+		// Load next level.
+        Application.LoadLevel(Application.loadedLevel + 1);
 		
         // Kill game object to not show default text.
         GameObject.Destroy(gameObject);

@@ -49,15 +49,11 @@ public class ui_SplashScreen : MonoBehaviour
 	/// </summary>
 	void OnSplashEnd() 
 	{
-        // Get the index of the next level.
-        int nextLevel = Application.loadedLevel;
-        // Increment the level index.
-        nextLevel++;
         // Load next level.
         if (overrideNextLevel)
             Application.LoadLevel(nextLevelName);
         else
-            Application.LoadLevel(nextLevel);
+            Application.LoadLevel(Application.loadedLevel + 1);
 		
         // Kill game object to not show default text.
         GameObject.Destroy(gameObject);
